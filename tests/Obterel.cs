@@ -1,5 +1,9 @@
 using System.Reflection;
 using Microsoft.Win32;
+using Xunit;
+
+// The programs share the registry key, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace tests
 {

@@ -100,6 +100,14 @@ namespace GetToken
             {
                 xydwgz();
             }
+            if (cllx == "czxf")
+            {
+                czxf();
+            }
+            if (cllx == "fjlb")
+            {
+                fjlb();
+            }
         }
 
         #region "获取Access Token"
@@ -192,6 +200,7 @@ namespace GetToken
             string maker = kk.Substring(start, end - start + 2);
             var obj = Newtonsoft.Json.Linq.JObject.Parse(maker);
             string HotelID = (string)obj["HotelID"];
+            run.SetValue("hotelid", HotelID);
             #endregion
 
             return HotelID;
