@@ -16,4 +16,7 @@ fi
 dotnet build main.slnx
 packages="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')"
 export MONO_IOMAP=all MONO_REGISTRY_PATH="$(mktemp -d)"
-xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/tests.dll
+rm -f tests/bin/results.xml
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" tests/bin/Debug/net48/tests.dll -xml tests/bin/results.xml
+# A job that ends the process (UploadFile exits when its login is cancelled) leaves no results.
+[ -s tests/bin/results.xml ] || { echo "the test run ended before all tests ran"; exit 1; }

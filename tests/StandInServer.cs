@@ -21,7 +21,6 @@ namespace tests
             var server = new StandIn(port, Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
             server.Start();
             Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
             return server;
         }
     }

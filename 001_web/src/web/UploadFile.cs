@@ -53,7 +53,6 @@ namespace web
 				// shown.
 				Environment.Exit(0);
 			}
-			this.InitializeComponent();
 			// The store number appears in the title only when externs is "1".
 			if (SysVar.externs == "1")
 			{

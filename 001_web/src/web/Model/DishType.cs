@@ -1,0 +1,13 @@
+namespace web.Model
+{
+	public class DishType
+	{
+		public string TypeNo = "";
+
+		public int TypeSort;
+
+		public string TypeName = "";
+
+		public string restid = "";
+	}
+}
