@@ -26,8 +26,6 @@ namespace tests
 
         void Tick(object sender, EventArgs e)
         {
-            if (failure != null)
-                failure.Throw();
             Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
             if (top == null)
                 return;
@@ -37,13 +35,18 @@ namespace tests
                 top.Close();
                 return;
             }
+            if (failure != null)
+            {
+                top.Close();
+                return;
+            }
             Action<Form> step;
             if (seen.Add(top) && steps.TryGetValue(top.GetType().Name, out step))
                 top.BeginInvoke((Action)(() => Act(step, top)));
         }
 
-        // Runs outside the tick, so that the timer goes on in the step's message boxes; a failure
-        // is thrown from the next tick, out of the job's dialogs and into the test.
+        // Runs outside the tick, so that the timer goes on in the step's message boxes; after a
+        // failure the job's forms are closed, and Dispose throws it into the test.
         void Act(Action<Form> step, Form form)
         {
             try
@@ -76,6 +79,8 @@ namespace tests
             timer.Dispose();
             foreach (Form left in Application.OpenForms.Cast<Form>().ToArray())
                 left.Dispose();
+            if (failure != null)
+                failure.Throw();
         }
     }
 }
