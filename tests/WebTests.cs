@@ -48,7 +48,6 @@ namespace tests
                 User.Type(login, "txtpwd", "pw1102");
                 User.Click(login, "bnok");
             };
-            steps["Listpic"] = steps.ContainsKey("Listpic") ? steps["Listpic"] : (Action<Form>)(list => { });
             using (var user = new User(steps))
             using (var main = new UploadFile())
             {
