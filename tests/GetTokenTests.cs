@@ -8,10 +8,10 @@ namespace tests
     {
         static readonly stubs.StandIn Server = StandInServer.Server;
 
-        static string Run(string request, string sle1, string clientSecret = "north-secret")
+        static string Run(string request, string sle1, string clientSecret = "north-secret", string client = "north")
         {
-            Obterel.Set("zxyjk_cllx", request, "clientId", "north-client", "clientSecret", clientSecret,
-                "token", "north-token", "hotelid", "H2002", "sle_1", sle1, "Amount", "88.00", "jkfh", "");
+            Obterel.Set("zxyjk_cllx", request, "clientId", client + "-client", "clientSecret", clientSecret,
+                "token", client + "-token", "hotelid", "H2002", "sle_1", sle1, "Amount", "88.00", "jkfh", "");
             Obterel.RunMain(typeof(GetToken.AccessTokenResult).Assembly, "GetToken.Program");
             return Obterel.Get("jkfh");
         }
@@ -33,18 +33,32 @@ namespace tests
             Assert.Equal("R23", (string)Server.Bills.Last()["RoomId"]);
         }
 
-        [Fact]
-        public void HotelIdIsFoundAndStored()
+        [Theory]
+        [InlineData("north", "north-secret", "H2002")]
+        [InlineData("east", "east-secret", "H3003")]
+        [InlineData("west", "west-secret", "")]
+        [InlineData("north", "wrong-secret", "")]
+        public void HotelIdIsTheFirstHotelFound(string client, string clientSecret, string hotelId)
         {
-            Obterel.Set("hotelid", "");
-            Run("czfk", "");
-            Assert.Equal("H2002", Obterel.Get("hotelid"));
+            Obterel.Set("hotelid", "old");
+            Run("czfk", "", clientSecret, client);
+            Assert.Equal(hotelId, Obterel.Get("hotelid"));
+        }
+
+        [Theory]
+        [InlineData("XY21", "P21")]
+        [InlineData("XY22", "P22")]
+        public void ProtocolUnitChargeGoesToTheFirstUnitFound(string checkId, string pid)
+        {
+            AssertBilled(Run("xydwgz", checkId), "PID", pid);
         }
 
         [Fact]
-        public void ProtocolUnitChargeGoesToTheUnitFound()
+        public void UnknownProtocolUnitIsNotCharged()
         {
-            AssertBilled(Run("xydwgz", "XY21"), "PID", "P21");
+            int bills = Server.Bills.Count;
+            Assert.Equal("没有查到记录", Run("xydwgz", "XY99"));
+            Assert.Equal(bills, Server.Bills.Count);
         }
 
         [Fact]
@@ -62,7 +76,6 @@ namespace tests
 
         [Theory]
         [InlineData("zjfz", "302", "north-secret", "订单或房间不对")]
-        [InlineData("xydwgz", "XY99", "north-secret", "协议单位不存在")]
         [InlineData("zjfz", "303", "wrong-secret", "Authorization has been denied for this request.")]
         public void RefusedChargeRecordsNoBill(string request, string sle1, string clientSecret, string message)
         {

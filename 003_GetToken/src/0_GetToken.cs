@@ -124,7 +124,7 @@ namespace GetToken
             string SECRET = run.GetValue("clientSecret").ToString();
             string sign = run.GetValue("token").ToString();
 
-            httpClient = new HttpClient();
+            httpClient = httpClient ?? new HttpClient();
             string NDcts1 = DateTimeUtil.ConvertToUnixTimestamp(now).ToString();
             string sign5 = string.Empty;
 
@@ -198,8 +198,8 @@ namespace GetToken
             int start = kk.IndexOf("[{") + 1;
             int end = kk.IndexOf("}]") - 1;
             string maker = kk.Substring(start, end - start + 2);
-            var obj = Newtonsoft.Json.Linq.JObject.Parse(maker);
-            string HotelID = (string)obj["HotelID"];
+            //取列表中的第一条，空集合时酒店ID为空
+            string HotelID = maker == "" ? "" : (string)Newtonsoft.Json.Linq.JArray.Parse("[" + maker + "]")[0]["HotelID"];
             run.SetValue("hotelid", HotelID);
             #endregion
 
@@ -371,7 +371,8 @@ namespace GetToken
             {
                 return "没有查到记录";
             }
-            var obj = Newtonsoft.Json.Linq.JObject.Parse(maker);
+            //取列表中的第一条
+            var obj = Newtonsoft.Json.Linq.JArray.Parse("[" + maker + "]")[0];
 
             string PID = (string)obj["PID"];
             return PID;
@@ -383,11 +384,18 @@ namespace GetToken
             RegistryKey R_local = Registry.LocalMachine;
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             string txt = run.GetValue("Amount").ToString();//Amount
+            string PID = hqxydw();//协议单位ID
+            //没有查到协议单位时不挂账
+            if (PID == "没有查到记录")
+            {
+                run.SetValue("jkfh", PID);
+                return;
+            }
             var values = new h<string, string, string, string>(
           run.GetValue("hotelid").ToString(),//酒店ID
           "02.03",//房租02.0前三填03
           txt,//Amount
-          hqxydw()//协议单位ID
+          PID//协议单位ID
           );
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
