@@ -26,7 +26,7 @@ namespace tests
                 insert into dishtype2 values ('S1', '肉类', 2, 'T1');
                 insert into dishitem values ('A01', 'S1', '1', '红烧肉', 'T1', 1, '', '', 'hsr', '咸', 38.5, 35, '份', 0, 'A01s.jpg', 'A01b.jpg');
                 insert into dishitem values ('A02', 'S1', '1', '清蒸鱼', 'T1', 2, '', '', 'qzy', '鲜', 68, 60, '条', 0, 'A02s.jpg', 'A02b.jpg');
-                insert into dishitem values ('A03', 'S1', '1', '米饭', 'T1', 3, '', '', 'mf', '', 2, 2, '碗', 0, '', '');");
+                insert into dishitem values ('A03', 'S1', '1', '米饭+例汤&小菜', 'T1', 3, '', '', 'mf', '', 2, 2, '碗', 0, '', '');");
             foreach (string picture in new[] { "A01s", "A01b", "A02s", "A02b" })
                 File.WriteAllText(Path.Combine(folder, "1102", picture + ".jpg"), "picture " + picture);
             Directory.CreateDirectory(Server.DataFolder);
@@ -108,10 +108,11 @@ namespace tests
             };
             User user = Run("bnsend", steps);
             Assert.Equal(new[] { "上传菜品图片文件成功！", "数据上传成功" }, user.Messages);
-            Assert.Equal("picture A02b", Kept("1101000001", "A02b.jpg"));
+            Assert.Equal("picture A02b", Kept("1102", "A02b.jpg"));
             var dishes = JArray.Parse(Kept("1102", "sendorder-jsonstr.json"));
             Assert.Equal(new[] { "A01", "A02", "A03" }, dishes.Select(d => (string)d["DishNo"]));
             Assert.Equal(38.5, (double)dishes[0]["Price"]);
+            Assert.Equal("米饭+例汤&小菜", (string)dishes[2]["DishName"]);
             Assert.Equal("T1", (string)JArray.Parse(Kept("1102", "dishtypesmall-jsonstr2.json"))[0]["ParentId"]);
             Assert.Equal("热菜", (string)JArray.Parse(Kept("1102", "dishtype-jsonstr1.json"))[0]["TypeName"]);
         }
@@ -128,8 +129,7 @@ namespace tests
             };
             User user = Run("bnforcesend", steps);
             Assert.Equal(new[] { "上传菜品图片文件成功！" }, user.Messages);
-            Assert.Equal(new[] { "A02b.jpg", "A02s.jpg" }, Directory.GetFiles(Path.Combine(Server.DataFolder, "1101000001")).Select(Path.GetFileName).OrderBy(f => f));
-            Assert.False(Directory.Exists(Path.Combine(Server.DataFolder, "1102")));
+            Assert.Equal(new[] { "A02b.jpg", "A02s.jpg" }, Directory.GetFiles(Path.Combine(Server.DataFolder, "1102")).Select(Path.GetFileName).OrderBy(f => f));
         }
 
         [Theory]
@@ -186,7 +186,7 @@ namespace tests
             };
             Run("bnsend", steps);
             Assert.Equal("肉类", (string)JArray.Parse(Kept("1102", "dishtype-jsonstr.json"))[0]["Name"]);
-            Assert.Equal(new[] { "A01", "A02", "A03" }, JArray.Parse(Kept("1102", "senddish-jsonstr.json")).Select(d => (string)d["DishNo"]));
+            Assert.Equal(new[] { "红烧肉", "清蒸鱼", "米饭+例汤&小菜" }, JArray.Parse(Kept("1102", "senddish-jsonstr.json")).Select(d => (string)d["DishName"]));
         }
     }
 }

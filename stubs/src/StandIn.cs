@@ -211,15 +211,13 @@ namespace stubs
                 Reply(context, 200, new JObject { ["returncode"] = "10013" });
                 return;
             }
-            string text = Encoding.UTF8.GetString(body);
-            string shop = null;
-            if (text.StartsWith("SHOPID=") && text.Contains("&"))
-            {
-                shop = text.Substring(7, text.IndexOf('&') - 7);
-                text = text.Substring(text.IndexOf('&') + 1);
-            }
-            int equals = Math.Max(text.IndexOf('='), 0);
-            string field = text.Substring(0, equals), value = text.Substring(Math.Min(equals + 1, text.Length));
+            // A form body: name=value pairs joined by '&', each part URL-encoded.
+            var form = new Dictionary<string, string>();
+            foreach (string[] pair in Encoding.UTF8.GetString(body).Split('&').Select(p => p.Split(new[] { '=' }, 2)))
+                form[WebUtility.UrlDecode(pair[0])] = WebUtility.UrlDecode(pair.Length > 1 ? pair[1] : "");
+            string shop;
+            form.TryGetValue("SHOPID", out shop);
+            string field = form.Keys.FirstOrDefault(k => k != "SHOPID") ?? "", value = field == "" ? "" : form[field];
             // Which form field each address takes, and the member that each item of its list has.
             string wanted = script == "sendorder.php" || (script == "senddish.php" && shop != null) ? "jsonstr DishNo"
                 : script == "dishtypesmall.php" ? "jsonstr2 TypeId"

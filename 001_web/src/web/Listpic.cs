@@ -191,7 +191,7 @@ namespace web
 				}
 			}
 			string s = JsonConvert.SerializeObject(list);
-			s = "jsonstr=" + s;
+			s = "jsonstr=" + WebUtility.UrlEncode(s);
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
@@ -234,7 +234,7 @@ namespace web
 				}
 			}
 			string s = JsonConvert.SerializeObject(list);
-			s = "jsonstr2=" + s;
+			s = "jsonstr2=" + WebUtility.UrlEncode(s);
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
@@ -272,7 +272,7 @@ namespace web
 				}
 			}
 			string s = JsonConvert.SerializeObject(list);
-			s = "jsonstr1=" + s;
+			s = "jsonstr1=" + WebUtility.UrlEncode(s);
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
@@ -317,6 +317,7 @@ namespace web
 			requestStream.Close();
 			HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
 			new StreamReader(httpWebResponse.GetResponseStream(), Encoding.Default).ReadToEnd();
+			httpWebResponse.Close();
 			if (this.PicListBox.CheckedItems.Count > 0)
 			{
 				string text = "";
@@ -331,8 +332,8 @@ namespace web
 						webClient.Headers.Add("Content-Type", "binary/octet-stream");
 						// Files are read from <startup>\<restid>\<dishNo> plus "s.jpg" and
 						// "b.jpg", e.g. dish A01 gives A01s.jpg and A01b.jpg.
-						byte[] bytes2 = webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=1101000001", this.path + "\\" + this.re + "\\" + text + "s.jpg");
-						byte[] bytes3 = webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=1101000001", this.path + "\\" + this.re + "\\" + text + "b.jpg");
+						byte[] bytes2 = webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + text + "s.jpg");
+						byte[] bytes3 = webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + text + "b.jpg");
 						string @string = Encoding.UTF8.GetString(bytes2, 0, bytes2.Length);
 						string string2 = Encoding.UTF8.GetString(bytes3, 0, bytes3.Length);
 					}
@@ -481,8 +482,14 @@ namespace web
 
 		private void button3_Click(object sender, EventArgs e)
 		{
-			this.SCDishtype2();
-			this.SCDishitems1();
+			if (this.SCDishtype2() != "10013")
+			{
+				MessageBox.Show("错误：上传细类失败,请检查.");
+			}
+			if (this.SCDishitems1() != "10013")
+			{
+				MessageBox.Show("错误：上传菜品信息失败,请检查.");
+			}
 		}
 
 		/// <summary>
@@ -507,7 +514,7 @@ namespace web
 				}
 			}
 			string s = JsonConvert.SerializeObject(list);
-			s = "SHOPID=" + SysVar.restid + "&jsonstr=" + s;
+			s = "SHOPID=" + SysVar.restid + "&jsonstr=" + WebUtility.UrlEncode(s);
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
@@ -543,7 +550,7 @@ namespace web
 				}
 			}
 			string s = JsonConvert.SerializeObject(list);
-			s = "SHOPID=" + SysVar.restid + "&jsonstr=" + s;
+			s = "SHOPID=" + SysVar.restid + "&jsonstr=" + WebUtility.UrlEncode(s);
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);

@@ -68,6 +68,7 @@ namespace web
 			SysVar.functype = 0;
             var th = new sendall();
 			th.ShowDialog(this);
+			th.Dispose();
 		}
 
 		private void bnforcesend_Click(object sender, EventArgs e)
@@ -75,6 +76,7 @@ namespace web
 			SysVar.functype = 1;
             var th = new sendall();
 			th.ShowDialog(this);
+			th.Dispose();
 		}
 
 		private void bnexit_Click(object sender, EventArgs e)
@@ -86,6 +88,7 @@ namespace web
 		{
             var th = new ChangePwd();
 			th.ShowDialog(this);
+			th.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)
