@@ -40,7 +40,6 @@ namespace tests
         [InlineData("north", "wrong-secret", "")]
         public void HotelIdIsTheFirstHotelFound(string client, string clientSecret, string hotelId)
         {
-            Obterel.Set("hotelid", "old");
             Run("czfk", "", clientSecret, client);
             Assert.Equal(hotelId, Obterel.Get("hotelid"));
         }

@@ -79,6 +79,15 @@ namespace stubs
             context.Response.Close();
         }
 
+        /// <summary>A form body: name=value pairs joined by '&amp;', each part URL-encoded.</summary>
+        private static Dictionary<string, string> Form(string body)
+        {
+            var form = new Dictionary<string, string>();
+            foreach (string[] pair in body.Split('&').Select(p => p.Split(new[] { '=' }, 2)))
+                form[WebUtility.UrlDecode(pair[0])] = WebUtility.UrlDecode(pair.Length > 1 ? pair[1] : "");
+            return form;
+        }
+
         private static JObject Error(string message)
         {
             return new JObject { ["Success"] = false, ["Message"] = message };
@@ -98,7 +107,7 @@ namespace stubs
         {
             if (path == "/token")
             {
-                var form = body.Split('&').Select(p => p.Split('=')).ToDictionary(p => WebUtility.UrlDecode(p[0]), p => WebUtility.UrlDecode(p.Length > 1 ? p[1] : ""));
+                var form = Form(body);
                 string id, secret, grant;
                 form.TryGetValue("client_id", out id);
                 form.TryGetValue("client_secret", out secret);
@@ -211,10 +220,7 @@ namespace stubs
                 Reply(context, 200, new JObject { ["returncode"] = "10013" });
                 return;
             }
-            // A form body: name=value pairs joined by '&', each part URL-encoded.
-            var form = new Dictionary<string, string>();
-            foreach (string[] pair in Encoding.UTF8.GetString(body).Split('&').Select(p => p.Split(new[] { '=' }, 2)))
-                form[WebUtility.UrlDecode(pair[0])] = WebUtility.UrlDecode(pair.Length > 1 ? pair[1] : "");
+            var form = Form(Encoding.UTF8.GetString(body));
             string shop;
             form.TryGetValue("SHOPID", out shop);
             string field = form.Keys.FirstOrDefault(k => k != "SHOPID") ?? "", value = field == "" ? "" : form[field];
