@@ -190,7 +190,7 @@ namespace GetToken
             #endregion
 
             #region "获取酒店ID"
-            var values = new a<Int32, Int32>(2, 1);
+            var values = new HotelListRequest(2, 1);
             string param = JsonConvert.SerializeObject(values);
             var pfq = httpClient.PostAsync("http://open.api.ccshis.com/hotel/getlist", new StringContent(param, Encoding.UTF8, "application/json"));
             Task<string> t = pfq.Result.Content.ReadAsStringAsync();
@@ -216,7 +216,7 @@ namespace GetToken
             RegistryKey R_local = Registry.LocalMachine;
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             string HotelID = run.GetValue("hotelid").ToString();//酒店ID
-            var values = new b<string>(HotelID);
+            var values = new RoomListRequest(HotelID);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
@@ -240,7 +240,7 @@ namespace GetToken
             RegistryKey R_local = Registry.LocalMachine;
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             string fh = run.GetValue("sle_1").ToString();//房号
-            var values = new c<string, string>(run.GetValue("hotelid").ToString(), fh);
+            var values = new LiveRoomInfoRequest(run.GetValue("hotelid").ToString(), fh);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
@@ -267,7 +267,7 @@ namespace GetToken
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
                 string txt = run.GetValue("Amount").ToString();//金额
                 List<string> inlist = hqfj();
-                var values = new d<string, string, string, string, string>(
+                var values = new RoomBillRequest(
               run.GetValue("hotelid").ToString(),//酒店ID
               "02.03",//房租02.0前三填03
               txt,//Amount
@@ -299,7 +299,7 @@ namespace GetToken
             RegistryKey R_local = Registry.LocalMachine;
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             string CHECKID = run.GetValue("sle_1").ToString();//CHECKID
-            var values = new e<string>(CHECKID);
+            var values = new VipRequest(CHECKID);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
@@ -320,7 +320,7 @@ namespace GetToken
             RegistryKey R_local = Registry.LocalMachine;
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             string txt = run.GetValue("Amount").ToString();//充值消费金额
-            var values = new f<string, string, string, string>(
+            var values = new VipCardBillRequest(
           run.GetValue("hotelid").ToString(),//酒店ID
           "02.03",//房租02.0前三填03
           txt,//Amount
@@ -351,7 +351,7 @@ namespace GetToken
             RegistryKey R_local = Registry.LocalMachine;
             RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             string CHECKID = run.GetValue("sle_1").ToString();//CHECKID
-            var values = new g<string, string>(run.GetValue("hotelid").ToString(), CHECKID);
+            var values = new ProtocolUnitListRequest(run.GetValue("hotelid").ToString(), CHECKID);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
@@ -391,7 +391,7 @@ namespace GetToken
                 run.SetValue("jkfh", PID);
                 return;
             }
-            var values = new h<string, string, string, string>(
+            var values = new ProtocolUnitBillRequest(
           run.GetValue("hotelid").ToString(),//酒店ID
           "02.03",//房租02.0前三填03
           txt,//Amount

@@ -1,80 +1,80 @@
 namespace GetToken
 {
     /// <summary>hotel/getlist</summary>
-    public class a<T1, T2>
+    public class HotelListRequest
     {
-        public a(T1 pageSize, T2 pageIndex) { PageSize = pageSize; PageIndex = pageIndex; }
-        public T1 PageSize { get; }
-        public T2 PageIndex { get; }
+        public HotelListRequest(int pageSize, int pageIndex) { PageSize = pageSize; PageIndex = pageIndex; }
+        public int PageSize { get; }
+        public int PageIndex { get; }
     }
 
     /// <summary>basedata/getroomlist</summary>
-    public class b<T1>
+    public class RoomListRequest
     {
-        public b(T1 hotelId) { HotelID = hotelId; }
-        public T1 HotelID { get; }
+        public RoomListRequest(string hotelId) { HotelID = hotelId; }
+        public string HotelID { get; }
     }
 
     /// <summary>liveinfo/getliveroominfo</summary>
-    public class c<T1, T2>
+    public class LiveRoomInfoRequest
     {
-        public c(T1 hotelId, T2 roomNo) { HotelID = hotelId; RoomNo = roomNo; }
-        public T1 HotelID { get; }
-        public T2 RoomNo { get; }
+        public LiveRoomInfoRequest(string hotelId, string roomNo) { HotelID = hotelId; RoomNo = roomNo; }
+        public string HotelID { get; }
+        public string RoomNo { get; }
     }
 
     /// <summary>acct/addroombilldetailed</summary>
-    public class d<T1, T2, T3, T4, T5>
+    public class RoomBillRequest
     {
-        public d(T1 hotelId, T2 itemCode, T3 amount, T4 orderId, T5 roomId)
+        public RoomBillRequest(string hotelId, string itemCode, string amount, string orderId, string roomId)
         {
             HotelID = hotelId; ItemCode = itemCode; Amount = amount; OrderId = orderId; RoomId = roomId;
         }
-        public T1 HotelID { get; }
-        public T2 ItemCode { get; }
-        public T3 Amount { get; }
-        public T4 OrderId { get; }
-        public T5 RoomId { get; }
+        public string HotelID { get; }
+        public string ItemCode { get; }
+        public string Amount { get; }
+        public string OrderId { get; }
+        public string RoomId { get; }
     }
 
     /// <summary>vip/get</summary>
-    public class e<T1>
+    public class VipRequest
     {
-        public e(T1 checkId) { CHECKID = checkId; }
-        public T1 CHECKID { get; }
+        public VipRequest(string checkId) { CHECKID = checkId; }
+        public string CHECKID { get; }
     }
 
     /// <summary>acct/AddVipCardBillDetailed</summary>
-    public class f<T1, T2, T3, T4>
+    public class VipCardBillRequest
     {
-        public f(T1 hotelId, T2 itemCode, T3 amount, T4 vipId)
+        public VipCardBillRequest(string hotelId, string itemCode, string amount, string vipId)
         {
             HotelID = hotelId; ItemCode = itemCode; Amount = amount; VipID = vipId;
         }
-        public T1 HotelID { get; }
-        public T2 ItemCode { get; }
-        public T3 Amount { get; }
-        public T4 VipID { get; }
+        public string HotelID { get; }
+        public string ItemCode { get; }
+        public string Amount { get; }
+        public string VipID { get; }
     }
 
     /// <summary>protocolunit/getlist</summary>
-    public class g<T1, T2>
+    public class ProtocolUnitListRequest
     {
-        public g(T1 hotelId, T2 checkId) { HotelID = hotelId; CHECKID = checkId; }
-        public T1 HotelID { get; }
-        public T2 CHECKID { get; }
+        public ProtocolUnitListRequest(string hotelId, string checkId) { HotelID = hotelId; CHECKID = checkId; }
+        public string HotelID { get; }
+        public string CHECKID { get; }
     }
 
     /// <summary>acct/AddProtocolUnitBillDetailed</summary>
-    public class h<T1, T2, T3, T4>
+    public class ProtocolUnitBillRequest
     {
-        public h(T1 hotelId, T2 itemCode, T3 amount, T4 pid)
+        public ProtocolUnitBillRequest(string hotelId, string itemCode, string amount, string pid)
         {
             HotelID = hotelId; ItemCode = itemCode; Amount = amount; PID = pid;
         }
-        public T1 HotelID { get; }
-        public T2 ItemCode { get; }
-        public T3 Amount { get; }
-        public T4 PID { get; }
+        public string HotelID { get; }
+        public string ItemCode { get; }
+        public string Amount { get; }
+        public string PID { get; }
     }
 }
