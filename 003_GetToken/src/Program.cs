@@ -86,9 +86,8 @@ namespace GetToken
         private static AccessTokenResult accessToken;
         
         static void Main(string[] args) {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string cllx = run.GetValue("zxyjk_cllx").ToString();
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string cllx = key.GetValue("zxyjk_cllx").ToString();
             if (cllx == "zjfz") {
                 zjfz();
             }
@@ -118,15 +117,14 @@ namespace GetToken
         /// <returns></returns>
         static AccessTokenResult GetAccessToken() {
             DateTime now = DateTime.Now;
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string APP_Key = run.GetValue("clientId").ToString();
-            string SECRET = run.GetValue("clientSecret").ToString();
-            string sign = run.GetValue("token").ToString();
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string APP_Key = key.GetValue("clientId").ToString();
+            string SECRET = key.GetValue("clientSecret").ToString();
+            string sign = key.GetValue("token").ToString();
 
             httpClient = httpClient ?? new HttpClient();
-            string NDcts1 = DateTimeUtil.ConvertToUnixTimestamp(now).ToString();
-            string sign5 = string.Empty;
+            string timestamp = DateTimeUtil.ConvertToUnixTimestamp(now).ToString();
+            string signature = string.Empty;
 
             //将需要加密的参数加入集合
             ArrayList arr = new ArrayList();
@@ -150,24 +148,24 @@ namespace GetToken
             //交换字节数组和字符字符串，定义byte数组，用来存储最终的字节数组
             ASCIIEncoding enc = new ASCIIEncoding();
 
-            byte[] myByte = enc.GetBytes(hash.ToString());
+            byte[] myByte = enc.GetBytes(hash);
 
             //计算哈希值（加密）
             byte[] newByte = sha.ComputeHash(myByte);
 
             //将哈希值转换为十六进制字符串
-            sign5 = BitConverter.ToString(newByte).Replace("-", "");
-            sign5 = sign5.ToLower();
+            signature = BitConverter.ToString(newByte).Replace("-", "");
+            signature = signature.ToLower();
             var values = new Dictionary<string, string>
             {
                 { "client_id", APP_Key},
-                { "client_secret", sign5},
+                { "client_secret", signature},
                 { "grant_type", "client_credentials" }
             };
 
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/token", new FormUrlEncodedContent(values));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
-            AccessTokenResult accessToken = JsonConvert.DeserializeObject<AccessTokenResult>(t.Result);
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/token", new FormUrlEncodedContent(values));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
+            AccessTokenResult accessToken = JsonConvert.DeserializeObject<AccessTokenResult>(reply.Result);
             if (accessToken != null)
             {
                 httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", accessToken.access_token);
@@ -179,8 +177,7 @@ namespace GetToken
         #region "查询酒店ID"
         static string getlist()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
             httpClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
@@ -192,15 +189,15 @@ namespace GetToken
             #region "获取酒店ID"
             var values = new HotelListRequest(2, 1);
             string param = JsonConvert.SerializeObject(values);
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/hotel/getlist", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
-            string kk = t.Result;
-            int start = kk.IndexOf("[{") + 1;
-            int end = kk.IndexOf("}]") - 1;
-            string maker = kk.Substring(start, end - start + 2);
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/hotel/getlist", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
+            string text = reply.Result;
+            int start = text.IndexOf("[{") + 1;
+            int end = text.IndexOf("}]") - 1;
+            string items = text.Substring(start, end - start + 2);
             //取列表中的第一条，空集合时酒店ID为空
-            string HotelID = maker == "" ? "" : (string)Newtonsoft.Json.Linq.JArray.Parse("[" + maker + "]")[0]["HotelID"];
-            run.SetValue("hotelid", HotelID);
+            string HotelID = items == "" ? "" : (string)Newtonsoft.Json.Linq.JArray.Parse("[" + items + "]")[0]["HotelID"];
+            key.SetValue("hotelid", HotelID);
             #endregion
 
             return HotelID;
@@ -213,9 +210,8 @@ namespace GetToken
         #region "查询房号列表"
         static void fjlb()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string HotelID = run.GetValue("hotelid").ToString();//酒店ID
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string HotelID = key.GetValue("hotelid").ToString();//酒店ID
             var values = new RoomListRequest(HotelID);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
@@ -226,21 +222,20 @@ namespace GetToken
             #endregion
 
             #region "检查房间"
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/basedata/getroomlist", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/basedata/getroomlist", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
             #endregion
 
             #region "录入注册表"
-            run.SetValue("jkfh", t.Result);
+            key.SetValue("jkfh", reply.Result);
             #endregion
         }
         #endregion
         #region "获取订单ID及房间ID"
         static List<string> hqfj() {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string fh = run.GetValue("sle_1").ToString();//房号
-            var values = new LiveRoomInfoRequest(run.GetValue("hotelid").ToString(), fh);
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string fh = key.GetValue("sle_1").ToString();//房号
+            var values = new LiveRoomInfoRequest(key.GetValue("hotelid").ToString(), fh);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
@@ -248,9 +243,9 @@ namespace GetToken
             #region "获取token"
             accessToken = GetAccessToken();
             #endregion
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/liveinfo/getliveroominfo", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
-            var obj = Newtonsoft.Json.Linq.JObject.Parse(t.Result);
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/liveinfo/getliveroominfo", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
+            var obj = Newtonsoft.Json.Linq.JObject.Parse(reply.Result);
             string OrderId = (string)obj["OrderId"];
             string RoomId = (string)obj["RoomId"];
             List<string> inlist = new List<string>();
@@ -263,14 +258,13 @@ namespace GetToken
         #region "增加房租"
         static void zjfz()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-                string txt = run.GetValue("Amount").ToString();//金额
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+                string amount = key.GetValue("Amount").ToString();//金额
                 List<string> inlist = hqfj();
                 var values = new RoomBillRequest(
-              run.GetValue("hotelid").ToString(),//酒店ID
+              key.GetValue("hotelid").ToString(),//酒店ID
               "02.03",//房租02.0前三填03
-              txt,//Amount
+              amount,//Amount
               inlist[0],//orderid
               inlist[1] //roomid
               );
@@ -284,21 +278,20 @@ namespace GetToken
                 #endregion
 
                 #region "增加房租"
-                var pfq = httpClient.PostAsync("http://open.api.ccshis.com/acct/addroombilldetailed", new StringContent(param, Encoding.UTF8, "application/json"));
-                Task<string> t = pfq.Result.Content.ReadAsStringAsync();
+                var response = httpClient.PostAsync("http://open.api.ccshis.com/acct/addroombilldetailed", new StringContent(param, Encoding.UTF8, "application/json"));
+                Task<string> reply = response.Result.Content.ReadAsStringAsync();
                 #endregion
 
                 #region "录入注册表"
-                run.SetValue("jkfh", t.Result);
+                key.SetValue("jkfh", reply.Result);
                 #endregion
          }
         #endregion
         #region "读取CHECKID"
         static String czhy()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string CHECKID = run.GetValue("sle_1").ToString();//CHECKID
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string CHECKID = key.GetValue("sle_1").ToString();//CHECKID
             var values = new VipRequest(CHECKID);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
@@ -307,9 +300,9 @@ namespace GetToken
             #region "获取token"
             accessToken = GetAccessToken();
             #endregion
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/vip/get", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
-            var obj = Newtonsoft.Json.Linq.JObject.Parse(t.Result);
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/vip/get", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
+            var obj = Newtonsoft.Json.Linq.JObject.Parse(reply.Result);
             string VipID = (string)obj["VipID"];
             return VipID;
         }
@@ -317,13 +310,12 @@ namespace GetToken
         #region "增加充值消费"
         static void czxf()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string txt = run.GetValue("Amount").ToString();//充值消费金额
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string amount = key.GetValue("Amount").ToString();//充值消费金额
             var values = new VipCardBillRequest(
-          run.GetValue("hotelid").ToString(),//酒店ID
+          key.GetValue("hotelid").ToString(),//酒店ID
           "02.03",//房租02.0前三填03
-          txt,//Amount
+          amount,//Amount
           czhy()//VIPID
           );
             string param = JsonConvert.SerializeObject(values);
@@ -336,22 +328,21 @@ namespace GetToken
             #endregion
 
             #region "增加充值消费"
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/acct/AddVipCardBillDetailed", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/acct/AddVipCardBillDetailed", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
             #endregion
 
             #region "录入注册表"
-            run.SetValue("jkfh", t.Result);
+            key.SetValue("jkfh", reply.Result);
             #endregion
         }
         #endregion
         #region"获取协议单位ID"
         static String hqxydw()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string CHECKID = run.GetValue("sle_1").ToString();//CHECKID
-            var values = new ProtocolUnitListRequest(run.GetValue("hotelid").ToString(), CHECKID);
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string CHECKID = key.GetValue("sle_1").ToString();//CHECKID
+            var values = new ProtocolUnitListRequest(key.GetValue("hotelid").ToString(), CHECKID);
             string param = JsonConvert.SerializeObject(values);
             httpClient = new HttpClient();
             httpClient.DefaultRequestHeaders.Accept.Clear();
@@ -360,19 +351,19 @@ namespace GetToken
             accessToken = GetAccessToken();
             #endregion
 
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/protocolunit/getlist", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
-            string kk = t.Result;
-            int start = kk.IndexOf("[{") + 1;
-            int end = kk.IndexOf("}]") - 1;
-            string maker = kk.Substring(start, end - start + 2);
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/protocolunit/getlist", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
+            string text = reply.Result;
+            int start = text.IndexOf("[{") + 1;
+            int end = text.IndexOf("}]") - 1;
+            string items = text.Substring(start, end - start + 2);
             //读取到空集合
-            if (maker == "")
+            if (items == "")
             {
                 return "没有查到记录";
             }
             //取列表中的第一条
-            var obj = Newtonsoft.Json.Linq.JArray.Parse("[" + maker + "]")[0];
+            var obj = Newtonsoft.Json.Linq.JArray.Parse("[" + items + "]")[0];
 
             string PID = (string)obj["PID"];
             return PID;
@@ -381,20 +372,19 @@ namespace GetToken
         #region"协议单挂账"
         static void xydwgz()
         {
-            RegistryKey R_local = Registry.LocalMachine;
-            RegistryKey run = R_local.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
-            string txt = run.GetValue("Amount").ToString();//Amount
+            RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Obterel", true);
+            string amount = key.GetValue("Amount").ToString();//Amount
             string PID = hqxydw();//协议单位ID
             //没有查到协议单位时不挂账
             if (PID == "没有查到记录")
             {
-                run.SetValue("jkfh", PID);
+                key.SetValue("jkfh", PID);
                 return;
             }
             var values = new ProtocolUnitBillRequest(
-          run.GetValue("hotelid").ToString(),//酒店ID
+          key.GetValue("hotelid").ToString(),//酒店ID
           "02.03",//房租02.0前三填03
-          txt,//Amount
+          amount,//Amount
           PID//协议单位ID
           );
             string param = JsonConvert.SerializeObject(values);
@@ -407,12 +397,12 @@ namespace GetToken
             #endregion
 
             #region "协议单位挂账"
-            var pfq = httpClient.PostAsync("http://open.api.ccshis.com/acct/AddProtocolUnitBillDetailed", new StringContent(param, Encoding.UTF8, "application/json"));
-            Task<string> t = pfq.Result.Content.ReadAsStringAsync();
+            var response = httpClient.PostAsync("http://open.api.ccshis.com/acct/AddProtocolUnitBillDetailed", new StringContent(param, Encoding.UTF8, "application/json"));
+            Task<string> reply = response.Result.Content.ReadAsStringAsync();
             #endregion
 
             #region "录入注册表"
-            run.SetValue("jkfh", t.Result);
+            key.SetValue("jkfh", reply.Result);
             #endregion
         }
         #endregion
