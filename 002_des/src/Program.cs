@@ -7,8 +7,7 @@ namespace des
     {
         static void Main(string[] args)
         {
-            RegistryKey retkey = Registry.LocalMachine;
-            RegistryKey software = retkey.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Obterel", true);
+            RegistryKey software = Registry.LocalMachine.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Obterel", true);
             string wdes1 = software.GetValue("des1").ToString();
             string type = software.GetValue("sType").ToString();
             string key = software.GetValue("sKey").ToString();

@@ -30,7 +30,7 @@ namespace des
                 cStream.FlushFinalBlock();
                 return Convert.ToBase64String(mStream.ToArray());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return String.Empty;
             }
@@ -60,15 +60,13 @@ namespace des
                 provider.Padding = PaddingMode.PKCS7;
                 MemoryStream mStream = new MemoryStream();
                 System.Security.Cryptography.CryptoStream cStream = new System.Security.Cryptography.CryptoStream(mStream, provider.CreateDecryptor(provider.Key, provider.IV), CryptoStreamMode.Write);
-                byte[] toEncryptArray = Convert.FromBase64String(str);
-                cStream.Write(toEncryptArray, 0, toEncryptArray.Length);
+                byte[] toDecryptArray = Convert.FromBase64String(str);
+                cStream.Write(toDecryptArray, 0, toDecryptArray.Length);
                 cStream.FlushFinalBlock();
                 return Encoding.UTF8.GetString(mStream.ToArray());
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string str1 = "";
-                str1 = ex.Message.ToString();
                 return String.Empty;
             }
         }
