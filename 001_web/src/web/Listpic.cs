@@ -89,7 +89,6 @@ namespace web
 		/// </summary>
 		private void Listpic_Load(object sender, EventArgs e)
 		{
-			string restid = Mibetro.Utility.Common.restid;
 			this.LookFile();
 		}
 
@@ -130,26 +129,26 @@ namespace web
 			this.progressBar1.Maximum = 200;
 			if (this.PicListBox.CheckedItems.Count > 0)
 			{
-				for (int num = 1; num <= 200; num++)
+				for (int step = 1; step <= 200; step++)
 				{
-					if (num == 100)
+					if (step == 100)
 					{
-						this.progressBar1.Value = num;
+						this.progressBar1.Value = step;
 						this.SCPic();
 					}
-					if (num == 150)
+					if (step == 150)
 					{
-						this.progressBar1.Value = num;
+						this.progressBar1.Value = step;
 						this.SCDishitems();
 					}
-					if (num == 170)
+					if (step == 170)
 					{
-						this.progressBar1.Value = num;
+						this.progressBar1.Value = step;
 						this.SCDishtype1();
 					}
-					if (num == 200)
+					if (step == 200)
 					{
-						this.progressBar1.Value = num;
+						this.progressBar1.Value = step;
 						this.SCDishtype();
 					}
 				}
@@ -185,8 +184,7 @@ namespace web
 					dishItem.mbPrice = Convert.ToDouble(dataTable.Rows[i]["mbPrice"].ToString());
 					dishItem.Unit = dataTable.Rows[i]["unit"].ToString();
 					dishItem.DetailMode = Convert.ToInt32(dataTable.Rows[i]["detailmode"].ToString());
-					string restid = Mibetro.Utility.Common.restid;
-					dishItem.restid = restid;
+					dishItem.restid = Mibetro.Utility.Common.restid;
 					list.Add(dishItem);
 				}
 			}
@@ -195,15 +193,15 @@ namespace web
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
-			byte[] array = webClient.UploadData("http://www.menu-upload.example/mall/sendorder.php", "POST", bytes);
-			string @string = Encoding.UTF8.GetString(array, 0, array.Length);
+			byte[] response = webClient.UploadData("http://www.menu-upload.example/mall/sendorder.php", "POST", bytes);
+			string reply = Encoding.UTF8.GetString(response, 0, response.Length);
 			// A reply that is not a JSON object leaves jObject null, and the indexer below then
 			// throws.
-			JObject jObject = (JsonConvert.DeserializeObject(@string) as JObject);
-			string a = jObject["returncode"].ToString();
+			JObject jObject = JsonConvert.DeserializeObject(reply) as JObject;
+			string returncode = jObject["returncode"].ToString();
 			// Only "10013" counts as success. Success pauses the calling thread for two seconds,
 			// and any other code shows an error box.
-			if (a == "10013")
+			if (returncode == "10013")
 			{
 				Thread.Sleep(2000);
 				return;
@@ -228,8 +226,7 @@ namespace web
 					dishType.Name = dataTable.Rows[i]["name"].ToString();
 					dishType.Sort = Convert.ToInt32(dataTable.Rows[i]["sort"].ToString());
 					dishType.ParentId = dataTable.Rows[i]["parentID"].ToString();
-					string restid = Mibetro.Utility.Common.restid;
-					dishType.restid = restid;
+					dishType.restid = Mibetro.Utility.Common.restid;
 					list.Add(dishType);
 				}
 			}
@@ -238,11 +235,11 @@ namespace web
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
-			byte[] array = webClient.UploadData("http://www.menu-upload.example/mall/dishtypesmall.php", "POST", bytes);
-			string @string = Encoding.UTF8.GetString(array, 0, array.Length);
-			JObject jObject = (JsonConvert.DeserializeObject(@string) as JObject);
-			string a = jObject["returncode"].ToString();
-			if (a == "10013")
+			byte[] response = webClient.UploadData("http://www.menu-upload.example/mall/dishtypesmall.php", "POST", bytes);
+			string reply = Encoding.UTF8.GetString(response, 0, response.Length);
+			JObject jObject = JsonConvert.DeserializeObject(reply) as JObject;
+			string returncode = jObject["returncode"].ToString();
+			if (returncode == "10013")
 			{
 				Thread.Sleep(2000);
 				return;
@@ -266,8 +263,7 @@ namespace web
 					dishType.TypeNo = dataTable.Rows[i]["typeNo"].ToString();
 					dishType.TypeSort = Convert.ToInt32(dataTable.Rows[i]["typesort"].ToString());
 					dishType.TypeName = dataTable.Rows[i]["typename"].ToString();
-					string restid = Mibetro.Utility.Common.restid;
-					dishType.restid = restid;
+					dishType.restid = Mibetro.Utility.Common.restid;
 					list.Add(dishType);
 				}
 			}
@@ -276,11 +272,11 @@ namespace web
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
-			byte[] array = webClient.UploadData("http://www.menu-upload.example/mall/dishtype.php", "POST", bytes);
-			string @string = Encoding.UTF8.GetString(array, 0, array.Length);
-			JObject jObject = (JsonConvert.DeserializeObject(@string) as JObject);
-			string a = jObject["returncode"].ToString();
-			if (a == "10013")
+			byte[] response = webClient.UploadData("http://www.menu-upload.example/mall/dishtype.php", "POST", bytes);
+			string reply = Encoding.UTF8.GetString(response, 0, response.Length);
+			JObject jObject = JsonConvert.DeserializeObject(reply) as JObject;
+			string returncode = jObject["returncode"].ToString();
+			if (returncode == "10013")
 			{
 				Thread.Sleep(2000);
 				return;
@@ -294,12 +290,12 @@ namespace web
 			// Rows whose picture columns are NULL also fail the <>'' test, so a dish is listed
 			// only when both pictures are set.
 			string cmdText = "select dishName from dishitem where shrinkpic<>'' and fullpic<>''";
-			SQLiteDataReader sQLiteDataReader = SqliteHelper.ExecuteReader(cmdText);
-			while (sQLiteDataReader.Read())
+			SQLiteDataReader reader = SqliteHelper.ExecuteReader(cmdText);
+			while (reader.Read())
 			{
-				this.PicListBox.Items.Add(sQLiteDataReader.GetString(0));
+				this.PicListBox.Items.Add(reader.GetString(0));
 			}
-			sQLiteDataReader.Close();
+			reader.Close();
 		}
 
 		public void SCPic()
@@ -320,22 +316,20 @@ namespace web
 			httpWebResponse.Close();
 			if (this.PicListBox.CheckedItems.Count > 0)
 			{
-				string text = "";
+				string dishNo = "";
 				for (int i = 0; i <= this.PicListBox.Items.Count - 1; i++)
 				{
 					if (this.PicListBox.GetItemChecked(i))
 					{
 						// Quotes in the dish name are doubled so the SQL literal stays closed. The
 						// dish number found picks the files.
-						text = Convert.ToString(SqliteHelper.GetSingle("select dishNo from dishitem where dishName='" + Convert.ToString(this.PicListBox.Items[i]).Replace("'", "''") + "'"));
+						dishNo = Convert.ToString(SqliteHelper.GetSingle("select dishNo from dishitem where dishName='" + Convert.ToString(this.PicListBox.Items[i]).Replace("'", "''") + "'"));
 						WebClient webClient = new WebClient();
 						webClient.Headers.Add("Content-Type", "binary/octet-stream");
 						// Files are read from <startup>\<restid>\<dishNo> plus "s.jpg" and
 						// "b.jpg", e.g. dish A01 gives A01s.jpg and A01b.jpg.
-						byte[] bytes2 = webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + text + "s.jpg");
-						byte[] bytes3 = webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + text + "b.jpg");
-						string @string = Encoding.UTF8.GetString(bytes2, 0, bytes2.Length);
-						string string2 = Encoding.UTF8.GetString(bytes3, 0, bytes3.Length);
+						webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + dishNo + "s.jpg");
+						webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + dishNo + "b.jpg");
 					}
 				}
 				MessageBox.Show("上传菜品图片文件成功！");
@@ -350,9 +344,9 @@ namespace web
 		/// </summary>
 		public void StartDownload()
 		{
-            var th = new Listpic();
-			th.onDownLoadProgress += new dDownloadProgress(this.downloader_onDownLoadProgress);
-			th.Start();
+			var downloader = new Listpic();
+			downloader.onDownLoadProgress += new dDownloadProgress(this.downloader_onDownLoadProgress);
+			downloader.Start();
 		}
 
 		private void downloader_onDownLoadProgress(long total, long current)
@@ -380,7 +374,7 @@ namespace web
 			{
 				if (this.downloadProgress != null)
 				{
-					this.downloadProgress(500L, (long)i);
+					this.downloadProgress(500L, i);
 				}
 				// Sleep(0) only gives up the rest of the time slice between the 500 reports.
 				Thread.Sleep(0);
@@ -520,9 +514,9 @@ namespace web
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
 			// serveraddr is joined directly to the script name, so it must end with a path
 			// separator.
-			byte[] array = webClient.UploadData(SysVar.serveraddr + "dishtype.php", "POST", bytes);
-			string @string = Encoding.UTF8.GetString(array, 0, array.Length);
-			JObject jObject = (JsonConvert.DeserializeObject(@string) as JObject);
+			byte[] response = webClient.UploadData(SysVar.serveraddr + "dishtype.php", "POST", bytes);
+			string reply = Encoding.UTF8.GetString(response, 0, response.Length);
+			JObject jObject = JsonConvert.DeserializeObject(reply) as JObject;
 			return jObject["returncode"].ToString();
 		}
 
@@ -554,9 +548,9 @@ namespace web
 			WebClient webClient = new WebClient();
 			webClient.Headers.Add("Content-Type", "application/x-www-form-urlencoded");
 			byte[] bytes = Encoding.UTF8.GetBytes(s);
-			byte[] array = webClient.UploadData(SysVar.serveraddr + "senddish.php", "POST", bytes);
-			string @string = Encoding.UTF8.GetString(array, 0, array.Length);
-			JObject jObject = (JsonConvert.DeserializeObject(@string) as JObject);
+			byte[] response = webClient.UploadData(SysVar.serveraddr + "senddish.php", "POST", bytes);
+			string reply = Encoding.UTF8.GetString(response, 0, response.Length);
+			JObject jObject = JsonConvert.DeserializeObject(reply) as JObject;
 			return jObject["returncode"].ToString();
 		}
 	}

@@ -26,10 +26,10 @@ namespace web
 		private bool UserLogin()
 		{
 			bool result;
-            var th = new Login();
+			var login = new Login();
 			try
 			{
-				if (th.ShowDialog() == DialogResult.OK)
+				if (login.ShowDialog() == DialogResult.OK)
 				{
 					result = true;
 				}
@@ -40,7 +40,7 @@ namespace web
 			}
 			finally
 			{
-				th.Dispose();
+				login.Dispose();
 			}
 			return result;
 		}
@@ -66,17 +66,17 @@ namespace web
 		{
 			// The sendall dialog reads functype: 0 sends all data and 1 force-sends all pictures.
 			SysVar.functype = 0;
-            var th = new sendall();
-			th.ShowDialog(this);
-			th.Dispose();
+			var dialog = new sendall();
+			dialog.ShowDialog(this);
+			dialog.Dispose();
 		}
 
 		private void bnforcesend_Click(object sender, EventArgs e)
 		{
 			SysVar.functype = 1;
-            var th = new sendall();
-			th.ShowDialog(this);
-			th.Dispose();
+			var dialog = new sendall();
+			dialog.ShowDialog(this);
+			dialog.Dispose();
 		}
 
 		private void bnexit_Click(object sender, EventArgs e)
@@ -86,9 +86,9 @@ namespace web
 
 		private void bnchpwd_Click(object sender, EventArgs e)
 		{
-            var th = new ChangePwd();
-			th.ShowDialog(this);
-			th.Dispose();
+			var dialog = new ChangePwd();
+			dialog.ShowDialog(this);
+			dialog.Dispose();
 		}
 
 		protected override void Dispose(bool disposing)
