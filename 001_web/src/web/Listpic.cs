@@ -45,7 +45,7 @@ namespace web
 
 		public string path = Application.StartupPath;
 
-		public string re = Mibetro.Utility.Common.restid;
+		public string restid = Mibetro.Utility.Common.restid;
 
 		private dDownloadProgress downloadProgress;
 
@@ -328,8 +328,8 @@ namespace web
 						webClient.Headers.Add("Content-Type", "binary/octet-stream");
 						// Files are read from <startup>\<restid>\<dishNo> plus "s.jpg" and
 						// "b.jpg", e.g. dish A01 gives A01s.jpg and A01b.jpg.
-						webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + dishNo + "s.jpg");
-						webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.re, this.path + "\\" + this.re + "\\" + dishNo + "b.jpg");
+						webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.restid, this.path + "\\" + this.restid + "\\" + dishNo + "s.jpg");
+						webClient.UploadFile("http://www.menu-upload.example/mall/getupload.php?id=" + this.restid, this.path + "\\" + this.restid + "\\" + dishNo + "b.jpg");
 					}
 				}
 				MessageBox.Show("上传菜品图片文件成功！");
